@@ -47,7 +47,7 @@ while ((line = Console.ReadLine()) != null)
 			case "build":
 				Build b = new GameObject(w[1]) { tag = w.Length > 5 ? w[5] : "Untagged" }.AddComponent<Build>();
 				b.transform.position = v(2);
-				bool set = map.SetBuild(v(2), b);
+				bool set = map.SetBuild(b.transform.position, b);
 				Vector3 p = b.transform.position;
 				Console.WriteLine(set + " at " + p.x + " " + p.y + " " + p.z);
 				continue;
