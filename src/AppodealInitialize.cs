@@ -36,6 +36,9 @@ public class AppodealInitialize : MonoBehaviour {
 			  // GoogleAnalytics object and stops if that object is destroyed.
 			  GoogleAnalytics.instance.StartCoroutine(RequestDelayed());
 
+		} else {
+			interstitial.Destroy();
+			RequestInterstitial();
 		}
 
 	} 

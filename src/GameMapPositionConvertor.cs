@@ -91,7 +91,7 @@ public class GameMapPositionConvertor : MonoBehaviour
 		bool q = this._gameMap.SetObject(build.gameObject, TablePosition.Create((sbyte)System.Math.Round (r.x), (sbyte)System.Math.Round (r.z), (sbyte)System.Math.Round (r.y)));
         if (q)
         {
-			build.transform.position = new Vector3 ((float)System.Math.Round (r.x), (float)System.Math.Round (r.y), (float)System.Math.Round (r.z));
+			build.transform.position = new Vector3 ((float)System.Math.Round (r.x) + this._offsetX, (float)System.Math.Round (r.y) + this._offsetY, (float)System.Math.Round (r.z) + this._offsetZ);
         }
         return q;
     }
@@ -111,7 +111,7 @@ public class GameMapPositionConvertor : MonoBehaviour
             {
 				for (int j = 0; j < System.Math.Round (size.z); ++j)
                 {
-					if (!this._gameMap.CanSetObject(TablePosition.Create((sbyte)System.Math.Round(r.x + i), (sbyte)System.Math.Round(r.z + j), (sbyte)System.Math.Round(r.y + k))))
+					if (r.x + i > 127 || r.y + k > 64 || r.z + j > 127 || !this._gameMap.CanSetObject(TablePosition.Create((sbyte)System.Math.Round(r.x + i), (sbyte)System.Math.Round(r.z + j), (sbyte)System.Math.Round(r.y + k))))
                     {
                         return false;
                     }

@@ -1,4 +1,3 @@
-/// <summary>A map cell; its value equality keys the map.</summary>
 public struct TablePosition
 {
 	public readonly sbyte X, Z, Y;

@@ -107,7 +107,6 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// No assets ship: a blank one named after the path.
 		public static T Load<T>(string path) where T : Object, new() { return new T { name = path }; }
 	}
 

@@ -67,7 +67,7 @@ public class GameTests
 		Engine.RunStart();
 		Assert.False(second);
 		Assert.Same(first, AppodealInitialize.instance);
-		Assert.Equal(1, Logged(() => { AppodealInitialize.Show(); AppodealInitialize.Show(); }, "ad shown"));
+		Assert.Equal(2, Logged(() => { AppodealInitialize.Show(); AppodealInitialize.Show(); AppodealInitialize.Show(); }, "ad shown"));
 	}
 
 	[Fact]
@@ -79,6 +79,10 @@ public class GameTests
 		Assert.Same(b.gameObject, map.GetObject(V(-100, 0, 0)));
 		Assert.False(map.SetBuild(V(-100, 0, 0), NewBuild()));
 		Assert.False(map.SetBuild(V(-128.5f, 0, 0), NewBuild()));
+		GameMapPositionConvertor moved = new GameObject("Map") { transform = { position = V(0, 0, 5) } }.AddComponent<GameMapPositionConvertor>();
+		moved.Init();
+		Assert.True(moved.SetBuild(V(-99, 0, 5.2f), b));
+		Assert.Equal(V(-99, 0, 5), b.transform.position);
 	}
 
 	[Fact]
@@ -106,6 +110,7 @@ public class GameTests
 		Assert.False(map.SetBigObject(V(-61, 0, 2), V(2, 1, 1), NewBuild()));
 		Assert.Null(map.GetObject(V(-61, 0, 2)));
 		Assert.False(map.SetBigObject(V(-50, 0, 0), V(0, 1, 1), NewBuild()));
+		Assert.False(map.SetBigObject(V(126, 0, 0), V(3, 1, 1), NewBuild()));
 	}
 
 	[Fact]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Calvolor.Services
 {
-	// Gives the one instance of each service, made on its first request.
 	public class ServiceManager
 	{
 		private static ServiceManager _instance;
