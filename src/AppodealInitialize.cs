@@ -54,8 +54,8 @@ public class AppodealInitialize : MonoBehaviour {
 
 	private static void RequestInterstitial()
 	{
-		string adUnituId = "YOUR_AD_UNIT_ID";
-		interstitial = new InterstitialAd(adUnituId);
+		string adUnitId = "YOUR_AD_UNIT_ID";
+		interstitial = new InterstitialAd(adUnitId);
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);
 
