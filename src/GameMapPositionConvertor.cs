@@ -88,12 +88,12 @@ public class GameMapPositionConvertor : MonoBehaviour
         {
             return false;
         }
-		bool q = this._gameMap.SetObject(build.gameObject, TablePosition.Create((sbyte)System.Math.Round (r.x), (sbyte)System.Math.Round (r.z), (sbyte)System.Math.Round (r.y)));
-        if (q)
+		bool placed = this._gameMap.SetObject(build.gameObject, TablePosition.Create((sbyte)System.Math.Round (r.x), (sbyte)System.Math.Round (r.z), (sbyte)System.Math.Round (r.y)));
+        if (placed)
         {
 			build.transform.position = new Vector3 ((float)System.Math.Round (r.x) + this._offsetX, (float)System.Math.Round (r.y) + this._offsetY, (float)System.Math.Round (r.z) + this._offsetZ);
         }
-        return q;
+        return placed;
     }
 
     public bool SetBigObject(Vector3 pos, Vector3 size, Build build)
